@@ -498,10 +498,10 @@ namespace ZHBaseCore.ZHAgreement.Agreements
                 CanMsg canMsg = request.RequestData;
                 byte id = ParseExtendedMsgId(canMsg.Id);
                
-                // Data[0] is the low-order byte of VoltageValue. For example, { 0x34, 0x12 } gives
-                // 0x34 + 0x12 * 256 = 4660. A payload shorter than two bytes throws and is caught
+                // Data[0] is the high-order byte of VoltageValue. For example, { 0x12, 0x34 } gives
+                // 0x12 * 256 + 0x34 = 4660. A payload shorter than two bytes throws and is caught
                 // below.
-                return new AgreementResponse<EncodingByte>(new EncodingByte() { DeviceId = id, VoltageByteHigh = canMsg.Data[0], VoltageByteLow = canMsg.Data[1],VoltageValue= canMsg.Data[0]+ canMsg.Data[1]*256 }, "编码电压成功");
+                return new AgreementResponse<EncodingByte>(new EncodingByte() { DeviceId = id, VoltageByteHigh = canMsg.Data[0], VoltageByteLow = canMsg.Data[1],VoltageValue= canMsg.Data[0]*256+ canMsg.Data[1] }, "编码电压成功");
             }
             catch (Exception  e)
             {
@@ -820,7 +820,7 @@ namespace ZHBaseCore.ZHAgreement.Agreements
             {
                 CanMsg canMsg = request.RequestData;
                 byte id = ParseExtendedMsgId(canMsg.Id);
-                if (canMsg.Data[0]!=0x01&&canMsg.Data[1] != 0xFE)
+                if (canMsg.Data[0]!=0x01||canMsg.Data[1] != 0xFE)
                 {
                     return new AgreementResponse<AlarmInfo>(new AlarmInfo() { DeviceId = id }, new Exception("报警状态异常"), "");
                 }
