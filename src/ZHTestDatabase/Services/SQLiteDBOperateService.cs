@@ -20,6 +20,14 @@ namespace ZHBaseCore.ZHTestDatabase.Services
         /// </summary>
         private readonly IDBService<SQLiteConnection> _dBService = new SQLiteDBService();
 
+        /// <summary>
+        /// 列名的下划线映射到属性名，如 product_id 对应 ProductId
+        /// </summary>
+        static SQLiteDBOperateService()
+        {
+            DefaultTypeMap.MatchNamesWithUnderscores = true;
+        }
+
         public async Task<DbResponse> InitializeDB(string databaseFolder, string databaseName, string scriptPath)
         {
             return await _dBService.InitializeDB(databaseFolder, databaseName, scriptPath);
@@ -56,7 +64,7 @@ namespace ZHBaseCore.ZHTestDatabase.Services
             }
             catch (Exception ex)
             {
-                return new DbResponse<int>(DbResponseCode.InsertFailed, ex, "数据查询异常");
+                return new DbResponse<int>(DbResponseCode.QueryFailed, ex, "数据查询异常");
             }
         }
 
@@ -70,7 +78,7 @@ namespace ZHBaseCore.ZHTestDatabase.Services
             try
             {
                 // PageIndex is treated as 1-based by the offset below.
-                if (queryModel.PageSize < 1 || queryModel.PageIndex < 0)
+                if (queryModel.PageSize < 1 || queryModel.PageIndex < 1)
                 {
                     return new DbResponse<QueryDataList<TestProduct>>(DbResponseCode.InvalidParameter, new Exception("分页参数错误"));
                 }
