@@ -103,7 +103,6 @@ namespace ZHBaseCore.Tests
             Assert.True(unknown.IsSuccess);
             Assert.Equal(0, unknown.ResponseData);
 
-            Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "empty.sql"), "-- no tables");
             var noTables = new SQLiteDBOperateService();
             await noTables.InitializeDB(folder, "empty.db", Path.Combine(folder, "empty.sql"));
