@@ -21,9 +21,9 @@ namespace ZHBaseCore.ZHTestDatabase.Services
         /// <returns></returns>
         public async Task<SQLiteConnection> GetConnection()
         {
-            // Every call opens a new connection to the file set by InitializeDB. The caller owns
-            // the connection and disposes it.
-            var connectionString = $"Data Source={_databasePath};Version=3;";
+            // Every call opens a new connection to the file set by InitializeDB, with foreign keys
+            // enforced. The caller owns the connection and disposes it.
+            var connectionString = $"Data Source={_databasePath};Version=3;Foreign Keys=True;";
             var connection = new SQLiteConnection(connectionString);
             await connection.OpenAsync();
             return connection;
@@ -38,6 +38,7 @@ namespace ZHBaseCore.ZHTestDatabase.Services
         /// <returns></returns>
         public async Task<DbResponse> InitializeDB(string databaseFolder, string databaseName, string scriptPath)
         {
+            bool created = false;
             try
             {
                 _databasePath = Path.Combine(databaseFolder, databaseName);
@@ -49,12 +50,13 @@ namespace ZHBaseCore.ZHTestDatabase.Services
                 }
 
                 // The file is created and the script run only when the file is missing, and an
-                // existing file is used as it is. If the script throws, the created file stays,
-                // and a later call will not run the script again.
+                // existing file is used as it is. If the script is missing or throws, the created
+                // file is deleted, so a later call runs the script again.
                 if (!File.Exists(_databasePath))
                 {
                     // 创建数据库文件
                     SQLiteConnection.CreateFile(_databasePath);
+                    created = true;
 
                     using var connection = await GetConnection();
                     // 从外部加载数据库创建脚本
@@ -69,8 +71,8 @@ namespace ZHBaseCore.ZHTestDatabase.Services
                     // 启用外键约束
                     using (var command = new SQLiteCommand("PRAGMA foreign_keys = ON;", connection))
                     {
-                        // foreign_keys is a per-connection SQLite setting, so it applies only to
-                        // this connection.
+                        // foreign_keys is a per-connection SQLite setting; GetConnection turns it on
+                        // for every connection it opens.
                         await command.ExecuteNonQueryAsync();
                     }
                 }
@@ -79,6 +81,10 @@ namespace ZHBaseCore.ZHTestDatabase.Services
             }
             catch (Exception ex)
             {
+                if (created)
+                {
+                    File.Delete(_databasePath);
+                }
                 return new DbResponse(DbResponseCode.DBConnectionError,ex, $"数据库初始化失败");
             }
         }
